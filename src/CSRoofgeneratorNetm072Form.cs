@@ -35,6 +35,14 @@ namespace CS_Roof_generator_Net_m072
 
         public void Draw(Image map, Image rotatedMap, Image rotatedMap180, Image rotatedMap270)
         {
+            // Vanhat kartat vapautetaan, kun uudet tulevat tilalle
+            if (maps[0].Image != null && maps[0].Image != map)
+            {
+                foreach (PictureBox m in maps)
+                {
+                    m.Image.Dispose();
+                }
+            }
             maps[0].Image = map;
             maps[1].Image = rotatedMap;
             maps[2].Image = rotatedMap180;

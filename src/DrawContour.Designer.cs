@@ -72,6 +72,13 @@ namespace CS_Roof_generator_Net_m072
 
             if (!secondLayer)
             {
+                if (g1 != null)
+                {
+                    g1.Dispose();
+                    g2.Dispose();
+                    g3.Dispose();
+                    g4.Dispose();
+                }
                 map = new Bitmap(785, 535);
                 rotatedMap = new Bitmap(785, 535);
                 rotatedMap180 = new Bitmap(785, 535);
@@ -121,14 +128,17 @@ namespace CS_Roof_generator_Net_m072
                     coordinatesY.Add(y1 + 30);
                 }
             }
+            p.Dispose();
 
             if (secondLayer)
             {
                 // Värjätään alue
-                g1.FillPolygon(GetBrushColor(polygon), polygon);
-                g2.FillPolygon(GetBrushColor(polygon), polygon);
-                g3.FillPolygon(GetBrushColor(polygon), polygon);
-                g4.FillPolygon(GetBrushColor(polygon), polygon);
+                Brush b = GetBrushColor(polygon);
+                g1.FillPolygon(b, polygon);
+                g2.FillPolygon(b, polygon);
+                g3.FillPolygon(b, polygon);
+                g4.FillPolygon(b, polygon);
+                b.Dispose();
             }
 
             coordinatesX.Add(999);
@@ -137,7 +147,7 @@ namespace CS_Roof_generator_Net_m072
 
         public static Brush GetBrushColor(Point[] polygon)
         {
-            Pen p = new Pen(Color.LightSkyBlue, 2);
+            Pen p;
             int num1 = polygon[1].Y - polygon[0].Y;
             int num2 = 1;
             if (num1 > num2)
@@ -151,7 +161,9 @@ namespace CS_Roof_generator_Net_m072
                 else
                     p = new Pen(Color.DodgerBlue, 2);
             }
-            return p.Brush;
+            Brush b = p.Brush;
+            p.Dispose();
+            return b;
         }
 
         public static void PlaceFields(List<TSG.Point> roofContour)
@@ -261,6 +273,8 @@ namespace CS_Roof_generator_Net_m072
                 g1.DrawString("H" + (peakIndex + 1).ToString(), f, p.Brush, new PointF(x1 + 20, y1));
                 mainForm.PlacePeakMark(x1, y1, peakIndex, sides);
             }
+            f.Dispose();
+            p.Dispose();
         }
 
         public static void ClearSides()
