@@ -148,9 +148,7 @@ namespace CS_Roof_generator_Net_m072
         public static Brush GetBrushColor(Point[] polygon)
         {
             Pen p;
-            int num1 = polygon[1].Y - polygon[0].Y;
-            int num2 = 1;
-            if (num1 > num2)
+            if (polygon[1].Y - polygon[0].Y > 1)
             {
                 p = new Pen(Color.DodgerBlue, 2);
             }
