@@ -257,9 +257,9 @@ namespace CS_Roof_generator_Net_m072
                 xStep = 500 / contourHeight;
             }
 
-            TSG.Point foo = new TSG.Point();
+            TSG.Point unused = new TSG.Point();
             int x1, x2, y1, y2;
-            Convert3dTo2d(peak, foo, xStep, yStep, out x1, out x2, out y1, out y2);
+            Convert3dTo2d(peak, unused, xStep, yStep, out x1, out x2, out y1, out y2);
 
             if (horizontal)
             {
