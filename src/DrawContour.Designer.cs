@@ -287,11 +287,11 @@ namespace CS_Roof_generator_Net_m072
                 indexesMap2 = string.Empty;
             }
 
-            List<List<Point>> ret = mainForm.SetFields(coordinatesX_, coordinatesY_, true, indexesMap2);
+            List<List<Point>> alfaPoints = mainForm.SetFields(coordinatesX_, coordinatesY_, true, indexesMap2);
             mainForm.SetCoords(coordinatesX, coordinatesY);
-            for (int i = 0; i < ret.Count; i++)
+            for (int i = 0; i < alfaPoints.Count; i++)
             {
-                foreach (Point p in ret[i])
+                foreach (Point p in alfaPoints[i])
                 {
                     if (i == 0)
                     {
