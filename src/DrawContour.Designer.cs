@@ -29,7 +29,7 @@ namespace CS_Roof_generator_Net_m072
         static List<int> coordinatesX;
         static List<int> coordinatesY;
 
-        static List<int> coordinatesX_, coordinatesY_;
+        static List<int> fieldCoordinatesX, fieldCoordinatesY;
 
         static string indexesMap2;
 
@@ -166,8 +166,8 @@ namespace CS_Roof_generator_Net_m072
 
         public static void PlaceFields(List<TSG.Point> roofContour)
         {
-            coordinatesX_ = new List<int>();
-            coordinatesY_ = new List<int>();
+            fieldCoordinatesX = new List<int>();
+            fieldCoordinatesY = new List<int>();
             double xStep = 740 / contourWidth;
             double yStep = 500 / contourHeight;
             // Muutetaan roofContour 2D pisteiksi
@@ -195,21 +195,21 @@ namespace CS_Roof_generator_Net_m072
 
                 if (horizontal)
                 {
-                    coordinatesX_.Add(y3);
-                    coordinatesY_.Add(x3);
+                    fieldCoordinatesX.Add(y3);
+                    fieldCoordinatesY.Add(x3);
                     // Muutetaan roofContourinkin kilikoordinaatit
                     points[i] = new Point(y1 + 40, x1 + 30);
                 }
                 else
                 {
-                    coordinatesX_.Add(x3);
-                    coordinatesY_.Add(y3);
+                    fieldCoordinatesX.Add(x3);
+                    fieldCoordinatesY.Add(y3);
                     points[i] = new Point(x1 + 40, y1 + 30);
                 }
 
             }
-            coordinatesX_.Add(999);
-            coordinatesY_.Add(999);
+            fieldCoordinatesX.Add(999);
+            fieldCoordinatesY.Add(999);
             mainForm.SetCornerTypePositions(points);
             mainForm.SetRoofOverlapPositions(points);
         }
@@ -233,13 +233,13 @@ namespace CS_Roof_generator_Net_m072
             int y3 = (y1 + y2) / 2;
             if (horizontal)
             {
-                coordinatesX_.Add(y3);
-                coordinatesY_.Add(x3);
+                fieldCoordinatesX.Add(y3);
+                fieldCoordinatesY.Add(x3);
             }
             else
             {
-                coordinatesX_.Add(x3);
-                coordinatesY_.Add(y3);
+                fieldCoordinatesX.Add(x3);
+                fieldCoordinatesY.Add(y3);
             }
         }
 
@@ -287,7 +287,7 @@ namespace CS_Roof_generator_Net_m072
                 indexesMap2 = string.Empty;
             }
 
-            List<List<Point>> alfaPoints = mainForm.SetFields(coordinatesX_, coordinatesY_, true, indexesMap2);
+            List<List<Point>> alfaPoints = mainForm.SetFields(fieldCoordinatesX, fieldCoordinatesY, true, indexesMap2);
             mainForm.SetCoords(coordinatesX, coordinatesY);
             for (int i = 0; i < alfaPoints.Count; i++)
             {
